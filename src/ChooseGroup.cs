@@ -16,13 +16,12 @@ public class ChooseGroup : System.Web.UI.Page
 	protected System.Web.UI.WebControls.Label lblMessage;
 
 	/// <summary>
-	/// Buttons are built only on first load, so on a postback they are not recreated and their
-	/// click handler has no control to fire on.
+	/// Buttons are built on every load, postbacks included, so that on the postback of a click
+	/// they exist again and their click handler fires.
 	/// </summary>
 	private void Page_Load(object sender, System.EventArgs e)
 	{
 		// Put user code to initialize the page here
-            if(!Page.IsPostBack)
             {
                 ((PhysicalCount) Session["physCnt"]).clearCountGroups();
 

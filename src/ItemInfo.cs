@@ -263,8 +263,8 @@ namespace norvalor
             return "";
         }
         /// <summary>
-        /// Same lookup as CheckItem without season, receive quantity or captions. Returns null when
-        /// the code is unknown instead of an error text.
+        /// Same lookup as CheckItem without season, receive quantity or captions. Returns an empty
+        /// row, whose itemcode is null, when the code is unknown instead of an error text.
         /// </summary>
         public DataRow GetItem( string itemCode, string vendor )
         {
@@ -281,7 +281,7 @@ namespace norvalor
             bool theCode = IsItemInItemCode( itemCode );
             if (theCode.Equals(false))
             {
-                return null;
+                return item.NewRow();
             }
 
             //Fill the Item Table

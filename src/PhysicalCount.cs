@@ -209,6 +209,7 @@ namespace norvalor
 			row["price1"] = Convert.ToDecimal( curRow["price1"].ToString() );
 			row["qoh"] = Convert.ToDecimal( curRow["qoh"].ToString() );
 			row["qohcount"] = scannedCount;
+			row["countflag"] = true;
 			countDetail.Rows.Add( row );
 			
 			return "";

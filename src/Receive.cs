@@ -139,6 +139,7 @@ public class Receive : System.Web.UI.Page
             DataRow newRow = null;
 
             ListBox.Items.Clear();
+            ((Receiving)Session["Receiving"]).clearAsnCtlgTemp();
 
             for (int i = 0; i < myDataset.Tables["vendor"].Rows.Count; i++)
             {

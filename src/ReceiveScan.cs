@@ -97,6 +97,7 @@ namespace norvalor
 			DataRow rowTemp = null ;
 				
 			ListBox.Items.Clear() ;
+			((Receiving)Session["Receiving"]).clearAsnCtlgTemp() ;
 			for (int i=0 ; i<ds.Tables["vendor"].Rows.Count; i++)
 			{
 				rowTemp = ((Receiving)Session["Receiving"]).AsnCtlgTemp.NewRow() ;
@@ -251,7 +252,11 @@ namespace norvalor
 				sError = "No item entered" ;
 			
 			if( sError.Length != 0 )
+			{
 				lblErrorMessage.Text = sError ;
+				txtItemCode.Text = "";
+				return ;
+			}
 			else
 			{
 				lblErrorMessage.Text = "" ;
