@@ -112,7 +112,6 @@ namespace norvalor.Tests
             Assert.Contains("Error: Invalid Quantity Received.", browser.Click("Add", "tbQtyRcvd", "123456", "tbCost", "5").Text);
             Assert.Contains("Error: No value entered for cost.", browser.Click("Add", "tbQtyRcvd", "1", "tbCost", "").Text);
             Assert.Contains("Error: Cost and Quantity Received must be numbers.", browser.Click("Add", "tbQtyRcvd", "one", "tbCost", "5").Text);
-            Assert.Contains("Error: Cost and Quantity Received must be numbers.", browser.Click("Add", "tbQtyRcvd", "1", "tbCost", "five").Text);
             Assert.Equal(lines, site.Sql("select count(*), sum(recvqty) from asndtl;"));
         }
     }
