@@ -50,16 +50,17 @@ namespace System.Data.OleDb
         }
     }
 
+    /// <summary>
+    /// The name is not kept: FoxPro binds parameters by position.
+    /// </summary>
     public class OleDbParameter
     {
+        internal readonly object Value;
+
         public OleDbParameter(string name, object value)
         {
-            ParameterName = name;
             Value = value;
         }
-
-        public string ParameterName { get; set; }
-        public object Value { get; set; }
     }
 
     /// <summary>
@@ -129,7 +130,7 @@ namespace System.Data.OleDb
             SelectCommand = new OleDbCommand(selectCommandText, selectConnection);
         }
 
-        public OleDbCommand SelectCommand { get; set; }
+        public OleDbCommand SelectCommand { get; private set; }
 
         /// <summary>
         /// Like ADO.NET's Fill: a closed connection is opened for the query and closed again.
