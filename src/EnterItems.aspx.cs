@@ -152,9 +152,16 @@ namespace norvalor
 
         protected void btnUpdate_Click1(object sender, System.EventArgs e)
         {
-            // Changes only the last row added. A non-numeric quantity throws. With no rows the
+            // Changes only the last row added. A non-numeric quantity is refused. With no rows the
             // index would be -1, but the button is hidden then.
-            int newQty = Convert.ToInt32(txtQty.Text);
+            decimal newQty;
+            if (!decimal.TryParse(txtQty.Text, out newQty))
+            {
+                lblReturnMessage.Text = "Error: Quantity must be a number.";
+                updatePageControls();
+                return;
+            }
+            lblReturnMessage.Text = "";
             int row = ((wirelessregister)Session["register"]).Register.Rows.Count - 1;
             ((wirelessregister)Session["register"]).UpdateItem(row, newQty);
             updatePageControls();

@@ -165,7 +165,7 @@ namespace norvalor
 			if(IsItemInItemCode(itemCode).Equals(false))
 			{
 				cItemChkFields = "";
-				return "ERROR: ItemCode " + itemCode.ToString() + " does not exist in the system.";
+				return "ERROR: ItemCode " + System.Web.HttpUtility.HtmlEncode(itemCode) + " does not exist in the system.";
 			}
 
 			DataSet ds = new DataSet();

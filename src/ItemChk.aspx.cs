@@ -81,7 +81,7 @@ namespace norvalor
 	        {
 		        lblErrorMessage.Text = pcError.ToString(); 
 	        }
-	        else
+	        else if (lbItemData.Text.Length != 0)
 	        {
 		        lblErrorMessage.Text = "";
 	        }

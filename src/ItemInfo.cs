@@ -140,7 +140,7 @@ namespace norvalor
             bool theCode = IsItemInItemCode( itemCode );
             if ( theCode.Equals( false ) )
             {
-                return "ERROR: ItemCode " + itemCode.ToString() + " does not exist in the system.";
+                return "ERROR: ItemCode " + System.Web.HttpUtility.HtmlEncode(itemCode) + " does not exist in the system.";
             }
 
             //Fill the Item Table

@@ -176,7 +176,7 @@ namespace norvalor
 			{
 				if( IsItemInItemCode(itemCode).Equals(false) )
 				{
-					return "ERROR: ItemCode "+itemCode.ToString()+" does not exist in the system.";
+					return "ERROR: ItemCode "+System.Web.HttpUtility.HtmlEncode(itemCode)+" does not exist in the system.";
 				}
 				return "Item not in your count group.";
 			}
@@ -233,7 +233,7 @@ namespace norvalor
 			{
 				if( IsItemInItemCode(itemCode).Equals(false) )
 				{
-					return "ERROR: ItemCode "+itemCode.ToString()+" does not exist in the system.";
+					return "ERROR: ItemCode "+System.Web.HttpUtility.HtmlEncode(itemCode)+" does not exist in the system.";
 				}
 				return "Item not in your count group.";
 			}
@@ -298,8 +298,14 @@ namespace norvalor
 			OleDbCommand cmd = new OleDbCommand( cmdStr, conn );
 			cmd.Parameters.AddWithValue("itemcode", itemCode.ToUpper());
 			conn.Open();
-			cmd.ExecuteNonQuery();
-			conn.Close();
+			try
+			{
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 		}
 
 		/// <summary>
@@ -326,8 +332,14 @@ namespace norvalor
 			OleDbCommand cmd = new OleDbCommand( cmdStr, conn );
 			cmd.Parameters.AddWithValue("itemcode", itemCode.ToUpper().Trim());
 			conn.Open();
-			cmd.ExecuteNonQuery();
-			conn.Close();
+			try
+			{
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 			return retVal;
 		}
 

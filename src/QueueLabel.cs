@@ -78,7 +78,7 @@ namespace norvalor
 
             if (lcMessage.Length != 0)
                 lblErrorMessage.Text = lcMessage.ToString(); 
-            else
+            else if (lbItemData.Text.Length != 0)
                 lblErrorMessage.Text = "";
         }
 

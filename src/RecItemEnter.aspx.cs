@@ -164,7 +164,8 @@ using System.Configuration;
 
 			OleDbConnection conn1 = new OleDbConnection(System.Configuration.ConfigurationSettings.AppSettings["DataPath"]);
 			conn1.Open();
-			
+			try
+			{
 			string sqlStr = "select recvqty,id_asndtl from asndtl where !deleted() and id_asnctlg == "+((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["id_asnctlg"].ToString()+" and allt(uppe(itemcode)) == allt(uppe(?))";
 
 			OleDbDataAdapter qryAsndtl = new OleDbDataAdapter(sqlStr, conn1);
@@ -180,15 +181,17 @@ using System.Configuration;
 			
 
 			// If the item already has a line on this receipt, the new quantity is added to it,
-			// e.g. 6 received plus 4 gives 10, and no second line is made.
+			// e.g. 6 received plus 4 gives 10, and no second line is made; the cost entered
+			// replaces the line's cost.
 			if (ds.Tables["asndtl"].Rows.Count != 0)
 			{
 					curRow = ds.Tables["asndtl"].DefaultView[0];
 					recvQty = double.Parse(curRow.Row["recvqty"].ToString()); 
 					recvQty = recvQty+ Convert.ToDouble(qtyRec.ToString()); 
 				
-					cmdstr = "update asndtl set fdate = date(), ldate = date(), recvqty = "+recvQty.ToString()+" where id_asndtl == "+curRow.Row["id_asndtl"].ToString();
+					cmdstr = "update asndtl set ldate = date(), recvqty = "+recvQty.ToString()+", cost = ? where id_asndtl == "+curRow.Row["id_asndtl"].ToString();
 					cmd = new OleDbCommand(cmdstr, conn1);
+					cmd.Parameters.AddWithValue("cost", tmp1);
 					cmd.ExecuteNonQuery();
 					conn1.Close();
 				    
@@ -245,16 +248,20 @@ using System.Configuration;
 			
 			cmd1.ExecuteNonQuery();
 
-			// Gets the new id by reading the last physical record. If another session inserts in
-			// between, this can return that session's row.
-			string sql = "SELECT id_asndtl FROM asndtl WHERE recno() == reccount()";
+			// Gets the new id: the newest line of this item on this receipt.
+			string sql = "SELECT max(id_asndtl) as id_asndtl FROM asndtl WHERE id_asnctlg == ? and id_item == ?";
 			OleDbDataAdapter cmd2 = new OleDbDataAdapter(sql,conn1);
+			cmd2.SelectCommand.Parameters.AddWithValue("id_asnctlg", Convert.ToDecimal(((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["id_asnctlg"].ToString()));
+			cmd2.SelectCommand.Parameters.AddWithValue("id_item", Convert.ToDecimal(((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["id_item"].ToString()));
 			DataSet ds1 = new DataSet();
 			cmd2.Fill(ds1,"id");
 			DataRowView curRow1 = ds1.Tables["id"].DefaultView[0];
 			((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["id_asndtl"] = curRow1["id_asndtl"];  
-
+			}
+			finally
+			{
 			conn1.Close();
+			}
 
 			// Disable all controls on the screen.
 			controlShow(false);

@@ -92,7 +92,8 @@ namespace norvalor
             OleDbConnection thisConnection = new OleDbConnection();
             thisConnection.ConnectionString = ConfigurationSettings.AppSettings["DataPath"];
             thisConnection.Open();
-
+            try
+            {
             // get the already existing data
             poQuery = "select recvqty,id_asndtl from asndtl where !deleted() and id_asnctlg == " + ((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["id_asnctlg"].ToString() + " and allt(uppe(itemcode)) == allt(uppe(?))";
             // Matches item codes regardless of case and surrounding spaces and skips deleted
@@ -109,11 +110,11 @@ namespace norvalor
             if (itemds.Tables["asndtl"].Rows.Count != 0)
             {
                 poRow = itemds.Tables["asndtl"].DefaultView[0];
-                // A stored recvqty of 4 becomes 5. fdate is reset along with ldate on every scan.
+                // A stored recvqty of 4 becomes 5. ldate is set to today; fdate keeps the first day.
                 curQty = Double.Parse(poRow.Row["recvqty"].ToString()) + 1;
 
                 // add the item to the items
-                insertQuery = "update asndtl set fdate = date(), ldate = date(), recvqty = " + curQty.ToString() +
+                insertQuery = "update asndtl set ldate = date(), recvqty = " + curQty.ToString() +
                     " where id_asndtl == " + poRow.Row["id_asndtl"].ToString();
 
                 sCommand = new OleDbCommand(insertQuery, thisConnection);
@@ -166,7 +167,11 @@ namespace norvalor
             sCommand.Parameters.AddWithValue("desc2", desc2);
             sCommand.Parameters.AddWithValue("style", ((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["style"].ToString());
             sCommand.ExecuteNonQuery();
+            }
+            finally
+            {
             thisConnection.Close();
+            }
             updatePageControls();
         }
 

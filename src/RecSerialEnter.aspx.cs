@@ -75,7 +75,8 @@ namespace norvalor
             myConnection.ConnectionString = ConfigurationSettings.AppSettings["DataPath"];
 
 	        myConnection.Open( );
-
+	        try
+	        {
 	        OleDbCommand setCommand = new OleDbCommand( );
 	        setCommand.Connection = myConnection;
 	        setCommand.CommandText = "SET NULL OFF\r\nSET DELETED ON";
@@ -94,8 +95,11 @@ namespace norvalor
 	        OleDbCommand myCommand = new OleDbCommand( cSql, myConnection );
 	        myCommand.Parameters.AddWithValue( "serial", pcSerialNumber );
 	        myCommand.ExecuteNonQuery( ); 
-
+	        }
+	        finally
+	        {
 	        myConnection.Close( );
+	        }
 
 	        // update count
 	        int counter = (int) Session["counter"];

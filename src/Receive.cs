@@ -366,7 +366,7 @@ public class Receive : System.Web.UI.Page
 			tempItem = ((ItemInfo)Session["ItemInfo"]).GetItem(txtItemCode.Text, lbVendor.Text);
 
 			if (tempItem.IsNull("itemcode"))
-			strMessage = "ERROR: ItemCode " + txtItemCode.Text + " does not exist in the system.";
+			strMessage = "ERROR: ItemCode " + Server.HtmlEncode(txtItemCode.Text) + " does not exist in the system.";
 		}
 		else // User entered nothing
 			strMessage = "No item entered";
@@ -452,6 +452,8 @@ public class Receive : System.Web.UI.Page
 	    OleDbConnection myConnection = new OleDbConnection();
 	    myConnection.ConnectionString = ConfigurationSettings.AppSettings["DataPath"];
 	    myConnection.Open();
+	    try
+	    {
 	    OleDbCommand myCommand = new OleDbCommand();
 
 	    myCommand.Connection = myConnection;
@@ -490,9 +492,11 @@ public class Receive : System.Web.UI.Page
         myCommand2.Parameters.Add(new OleDbParameter("cost", double.Parse(strCost)));
 	    myCommand2.ExecuteNonQuery ();
 
-        // get the inserted asnDtl
-        string query2 = "SELECT id_asndtl FROM asndtl WHERE recno() == reccount()";
+        // get the inserted asnDtl: the newest line of this item on this receipt
+        string query2 = "SELECT max(id_asndtl) as id_asndtl FROM asndtl WHERE id_asnctlg == ? and id_item == ?";
         OleDbDataAdapter da2 = new OleDbDataAdapter(query2, myConnection);
+        da2.SelectCommand.Parameters.Add(new OleDbParameter("id_asnctlg", double.Parse(id_asnctlg.Text)));
+        da2.SelectCommand.Parameters.Add(new OleDbParameter("id_item", double.Parse(id_item.Text)));
         DataSet ds = new DataSet();
         da2.Fill(ds, "id");
 
@@ -501,8 +505,11 @@ public class Receive : System.Web.UI.Page
         id_asndtl.Text = tempview["id_asndtl"].ToString();
 
         ((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["id_asndtl"] = tempview["id_asndtl"];
-
+	    }
+	    finally
+	    {
         myConnection.Close();
+	    }
 
         // Hide some controls
 		controlShow(false);
@@ -555,8 +562,7 @@ public class Receive : System.Web.UI.Page
 		Panel6.Visible = true;
 		lblDescription.Text = lbDescription.Text;
 		lblCount.Text = "0";
-		// The serial target is the quantity received, so entry ends when the count equals it as
-		// text; a value like 2.0 never equals a count of 2.
+		// The serial target is the quantity received; entry ends when the count reaches it.
 		lblTotal.Text = tbQtyRcvd.Text;
 	}
 
@@ -591,6 +597,8 @@ public class Receive : System.Web.UI.Page
     	OleDbConnection myConnection = new OleDbConnection();
 		myConnection.ConnectionString = ConfigurationSettings.AppSettings["DataPath"];
 		myConnection.Open();
+		try
+		{
 		OleDbCommand myCommand = new OleDbCommand();
 
 		myCommand.Connection = myConnection;
@@ -608,8 +616,11 @@ public class Receive : System.Web.UI.Page
 		myCommand2.Parameters.Add(new OleDbParameter("id_asndtl", double.Parse(id_asndtl.Text)));
 		myCommand2.Parameters.Add(new OleDbParameter("serial", strSerial));
 		myCommand2.ExecuteNonQuery();
-
+		}
+		finally
+		{
 		myConnection.Close();
+		}
 
 		// Increase the count
 		int tempA;
@@ -618,7 +629,7 @@ public class Receive : System.Web.UI.Page
 		tbSerialNumber.Text = "";
 
 		// If we're done enterring serial#, return to another item page
-		if (lblCount.Text == lblTotal.Text)
+		if (tempA >= double.Parse(lblTotal.Text))
 		{
             Panel6.Visible = false;
             Panel4.Visible = true;

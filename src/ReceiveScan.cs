@@ -245,7 +245,7 @@ namespace norvalor
 			{    
 				rowItem = ((ItemInfo)Session["ItemInfo"]).GetItem(txtItemCode.Text, lbVendor.Text) ; 
 				if( rowItem.IsNull("itemcode") )
-					sError = "ERROR: ItemCode " + txtItemCode.Text + 
+					sError = "ERROR: ItemCode " + Server.HtmlEncode(txtItemCode.Text) + 
 						" does not exist in the system." ;
 			}
 			else
@@ -280,7 +280,8 @@ namespace norvalor
 			conn.ConnectionString = ConfigurationSettings.AppSettings["DataPath"] ;
 			
 			conn.Open() ;
-			
+			try
+			{
 			decimal nAsnCtlg = Decimal.Parse( id_asnctlg.Text ) ;
 			decimal nItem = Decimal.Parse( id_item.Text ) ;
 			string sSelect = "select recvqty from asndtl where id_asnctlg == ?" + 
@@ -302,7 +303,7 @@ namespace norvalor
 				qtyrecv = Double.Parse( rowView.Row["recvqty"].ToString() ) ;
 				qtyrecv++ ;
 			
-				sUpdate = "update asndtl set fdate = date(), ldate = date(), recvqty = ?" +
+				sUpdate = "update asndtl set ldate = date(), recvqty = ?" +
 						" where id_asnctlg = ? and id_item = ?" +
 						" and !empty( xref )" ;
 				
@@ -353,6 +354,12 @@ namespace norvalor
 				myCommand2.Parameters.Add(new OleDbParameter("unitpkg", Decimal.Parse(lbUnitPkgValue.Text))) ;
 				myCommand2.Parameters.Add(new OleDbParameter("cost", Decimal.Parse(lbCostValue.Text))) ;
 				myCommand2.ExecuteNonQuery() ;
+				conn.Close() ;
+				lblRecvQtyValue.Text = "1" ;
+			}
+			}
+			finally
+			{
 				conn.Close() ;
 			}
 			

@@ -91,7 +91,8 @@ namespace norvalor
             myConnection.ConnectionString = ConfigurationSettings.AppSettings["DataPath"];
 
 			myConnection.Open();
-
+			try
+			{
 			OleDbCommand myCommand = new OleDbCommand( );
 			myCommand.Connection = myConnection;
 			myCommand.CommandText = "SET NULL OFF\r\nSET DELETED ON";
@@ -108,9 +109,12 @@ namespace norvalor
 			setCommand.Parameters.AddWithValue( "invoiceno", asnCtlgView[0].Row["invoiceno"].ToString() );
 			setCommand.ExecuteNonQuery( );
 
-			cRet = "SELECT id_asnctlg FROM asnctlg WHERE recno() == reccount()";
+			// the new order: the newest one of this vendor with this PO number
+			cRet = "SELECT max(id_asnctlg) as id_asnctlg FROM asnctlg WHERE allt(vendor) == allt(?) and allt(pono) == allt(?)";
 
 			OleDbDataAdapter myCommand2 = new OleDbDataAdapter(cRet, myConnection);
+			myCommand2.SelectCommand.Parameters.AddWithValue( "vendor", asnCtlgView[0].Row["vendor"].ToString() );
+			myCommand2.SelectCommand.Parameters.AddWithValue( "pono", asnCtlgView[0].Row["pono"].ToString() );
 
 			// Create and Fill the Data Set
 			DataSet dsTable = new DataSet();
@@ -123,6 +127,11 @@ namespace norvalor
 			myConnection.Close();
 
 			return currentRow["id_asnctlg"].ToString();
+			}
+			finally
+			{
+			myConnection.Close();
+			}
 		}
 }
 

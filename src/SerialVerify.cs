@@ -255,9 +255,8 @@ namespace norvalor
 
             idSerial = Convert.ToInt32(serialView["id_serial"].ToString());
             // Read before the update, so it holds the previous count date for the message and the
-            // audit prevvalue. An empty cntdate makes Convert.ToDateTime throw, and nothing is
-            // written.
-            lastCntDate = Convert.ToDateTime(serialView["cntdate"].ToString());
+            // audit prevvalue. An empty cntdate, never counted, gives DateTime.MinValue.
+            lastCntDate = serialView["cntdate"].ToString().Length == 0 ? DateTime.MinValue : Convert.ToDateTime(serialView["cntdate"].ToString());
 
             serialV.Rows.Add(serialRow);
 
@@ -300,6 +299,8 @@ namespace norvalor
             // The three statements share one connection with no transaction. If a later one
             // throws, the earlier ones stay applied.
             thisConnection.Open();
+            try
+            {
             sCommand1.ExecuteNonQuery();
 
             // update the serial file
@@ -310,15 +311,18 @@ namespace norvalor
 
             // add this change to the audit file
             lcUpdateSQL = "INSERT INTO auditserial (id_serial, DATETIME, USER, FIELD, fieldcap, fieldtype, prevvalue, newvalue) " +
-                "VALUES (" + idSerial + ", DATETIME(), 'LantaLor', 'CNTDATE', 'Counted Date', 'C', '" + lastCntDate.ToShortDateString() +
+                "VALUES (" + idSerial + ", DATETIME(), 'LantaLor', 'CNTDATE', 'Counted Date', 'C', '" + (lastCntDate == DateTime.MinValue ? "" : lastCntDate.ToShortDateString()) +
                 "', dtoc(date()))";
 
             // prevvalue is formatted with the web server's culture, while newvalue uses FoxPro's
             // dtoc under its date settings. Both are stored as character, hence type 'C'.
             sCommand1 = new OleDbCommand(lcUpdateSQL, thisConnection);
             sCommand1.ExecuteNonQuery();
-
+            }
+            finally
+            {
             thisConnection.Close();
+            }
 
 
             return;

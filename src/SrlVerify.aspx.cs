@@ -52,9 +52,16 @@ namespace norvalor
 			string message = "";
 			if(txtLogNo.Text.Length > 0)
 			{
-				// Convert.ToInt32 throws on text that is not a whole number, such as letters or a
-				// value beyond Int32 range.
-				message = ((SerialVerify)Session["srlVerify"]).AddSerial(Convert.ToInt32(txtLogNo.Text));
+				// Text that is not a whole number, such as letters or a value beyond Int32 range,
+				// is refused.
+				int logNo;
+				if(int.TryParse(txtLogNo.Text, out logNo))
+					message = ((SerialVerify)Session["srlVerify"]).AddSerial(logNo);
+				else
+				{
+					((SerialVerify)Session["srlVerify"]).SerialV.Clear();
+					message = "ERROR: Log Number must be a whole number.";
+				}
 			}
 			else
 			{

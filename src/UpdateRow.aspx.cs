@@ -60,9 +60,11 @@ namespace norvalor
 
         protected void btnUpdate_Click(object sender, System.EventArgs e)
         {
-	        int qty = System.Convert.ToInt32(txtQty.Text);
+	        decimal qty;
+	        if (!decimal.TryParse(txtQty.Text, out qty))
+	            return;
 
-	        ((wirelessregister)Session["register"]).UpdateItem(row, (decimal)qty);
+	        ((wirelessregister)Session["register"]).UpdateItem(row, qty);
 
 	        Response.Redirect("EnterItems.aspx?keep=true");
         }

@@ -61,7 +61,7 @@ namespace norvalor
 			verify.Fill(ds, "Item");
 			if(ds.Tables["item"].Rows.Count <1)
 			{
-				return "ERROR: ItemCode " + itemCode.ToString() + " does not exist in the system.";
+				return "ERROR: ItemCode " + System.Web.HttpUtility.HtmlEncode(itemCode) + " does not exist in the system.";
 			}
 			// Id_added is one more than the highest existing id, e.g. ids 1, 2, 5 give 6; it is
 			// only for ordering.
@@ -150,6 +150,8 @@ namespace norvalor
 			// existing file of the same name is overwritten.
 			string fileName = suspendPath + CustomerName + ".sus";
 			XmlTextWriter xmlTW = new XmlTextWriter( fileName, null );
+			try
+			{
 			xmlTW.Formatting = Formatting.Indented;
 			xmlTW.WriteStartDocument();
 			xmlTW.WriteStartElement("suspendtransaction");
@@ -161,7 +163,7 @@ namespace norvalor
 			string itemcode = "";
 			string desc1 = "";
 			string desc2 = "";
-			int quantity = 0;
+			decimal quantity = 0;
 			decimal price = 0;
 			decimal extended = 0;
 			decimal extdisc = 0;
@@ -173,9 +175,7 @@ namespace norvalor
 				itemcode = myFilter["ItemCode"].ToString();
 				desc1 = myFilter["Desc1"].ToString();
 				desc2 = myFilter["Desc2"].ToString();
-				// Convert.ToInt32 throws when Qty holds a fractional quantity set through
-				// UpdateItem.
-				quantity = Convert.ToInt32(myFilter["Qty"].ToString());
+				quantity = Convert.ToDecimal(myFilter["Qty"].ToString());
 				price = Convert.ToDecimal(myFilter["Price"].ToString());
 				extended = Convert.ToDecimal(myFilter["Extended"].ToString());
 				extdisc = Convert.ToDecimal(myFilter["ExtDisc"].ToString());
@@ -224,7 +224,11 @@ namespace norvalor
 			xmlTW.WriteEndElement();
 			xmlTW.WriteEndElement();
 			xmlTW.Flush();
+			}
+			finally
+			{
 			xmlTW.Close();
+			}
 			// The register is emptied only after the file is closed, so a write failure keeps the
 			// scanned items.
 			register.Clear();

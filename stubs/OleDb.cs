@@ -160,21 +160,17 @@ namespace System.Data.OleDb
     internal static class FoxSql
     {
         private static readonly Regex setCommand = new Regex(@"^\s*SET\s+\w+\s+(ON|OFF)\s*$", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-        private static readonly Regex fromTable = new Regex(@"\bfrom\s+(\w+)", RegexOptions.IgnoreCase);
         private static readonly Regex literal = new Regex(@"('[^']*')");
         private static readonly Regex characterPlus = new Regex(@"(?<![\w.])([A-Za-z_][\w]*(?:\.\w+)?)\s*\+\s*([A-Za-z_][\w]*(?:\.\w+)?)(?![\w.(]|\s*\()");
         private static readonly Regex[] patterns = {
             new Regex(@"\.T\.", RegexOptions.IgnoreCase), new Regex(@"\.F\.", RegexOptions.IgnoreCase),
             new Regex(@"!(?!=)"), new Regex(@"\bleft\s*\(", RegexOptions.IgnoreCase),
-            new Regex(@"\bdate\s*\(\s*\)", RegexOptions.IgnoreCase), new Regex(@"\bdatetime\s*\(\s*\)", RegexOptions.IgnoreCase),
-            new Regex(@"\brecno\s*\(\s*\)", RegexOptions.IgnoreCase), new Regex(@"\breccount\s*\(\s*\)", RegexOptions.IgnoreCase) };
+            new Regex(@"\bdate\s*\(\s*\)", RegexOptions.IgnoreCase), new Regex(@"\bdatetime\s*\(\s*\)", RegexOptions.IgnoreCase) };
 
         public static string Translate(string fox)
         {
             string sql = setCommand.Replace(fox, "");
-            Match table = fromTable.Match(sql);
-            string[] replacements = { "1", "0", " NOT ", "fox_left(", "date('now','localtime')", "datetime('now','localtime')",
-                "rowid", "(select max(rowid) from " + (table.Success ? table.Groups[1].Value : "") + ")" };
+            string[] replacements = { "1", "0", " NOT ", "fox_left(", "date('now','localtime')", "datetime('now','localtime')" };
             string[] parts = literal.Split(sql);
             for (int i = 0; i < parts.Length; i += 2)
             {

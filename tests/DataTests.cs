@@ -36,12 +36,14 @@ namespace norvalor.Tests
         }
 
         [Fact]
-        public void ANewOrderReadsBackTheLastRecord()
+        public void ANewOrderReadsBackItsOwnId()
         {
-            site.Sql("insert into asnctlg (id_vend, vendor, pono) values (1, 'ACME', 'PO-GAP'); delete from asnctlg where pono = 'PO-GAP';");
+            // Another user's order is inserted right after this one.
+            site.Sql("create trigger other_user after insert on asnctlg when new.pono <> 'PO-OTHER' begin insert into asnctlg (id_vend, vendor, pono) values (1, 'ACME', 'PO-OTHER'); end;");
             Browser browser = site.SignIn().Click("Receiving").Click("New").Click("Z").Click("Zephyr Arms");
             browser.Click("Add", "tbPONum", "PO-LAST", "tbRefNum", "", "tbIVNum", "");
-            string id = site.Sql("select max(id_asnctlg) from asnctlg;");
+            site.Sql("drop trigger other_user;");
+            string id = site.Sql("select id_asnctlg from asnctlg where pono = 'PO-LAST';");
             Assert.Equal(id + "|ZEPHYR|PO-LAST", site.Sql("select id_asnctlg, vendor, pono from asnctlg where pono = 'PO-LAST';"));
             Assert.Contains("Vend: ZEPHYR PO#: PO-LAST ID#: " + id, browser.Text);
         }

@@ -31,13 +31,16 @@ namespace norvalor.Tests
             browser.Click("Receive", "tbQtyRcvd", "4", "tbCost", "2.5");
             Assert.Equal("1|3001|4|2.5|", LastLine());
 
-            browser.Click("Find", "txtItemCode", "2001").Click("Receive", "tbQtyRcvd", "2", "tbCost", "600");
+            // Another user's line is inserted right after this one; the quantity has a leading zero.
+            site.Sql("create trigger other_user after insert on asndtl when new.id_asnctlg <> 99 begin insert into asndtl (id_asnctlg, id_item) values (99, 9); end;");
+            browser.Click("Find", "txtItemCode", "2001").Click("Receive", "tbQtyRcvd", "02", "tbCost", "600");
+            site.Sql("drop trigger other_user;");
             Assert.Equal("Yes | No", browser.Buttons);
             browser.Click("Yes");
-            Assert.Contains("Serial number 0 of 2 Rifle .308", browser.Text);
+            Assert.Contains("Serial number 0 of 02 Rifle .308", browser.Text);
             browser.Click("Enter", "tbSerialNumber", "R-1").Click("Enter", "tbSerialNumber", "R-2");
             Assert.Equal("Find | Finish", browser.Buttons);
-            string line = site.Sql("select max(id_asndtl) from asndtl;");
+            string line = site.Sql("select max(id_asndtl) from asndtl where id_asnctlg = 1 and id_item = 3;");
             Assert.Equal("R-1\nR-2", site.Sql("select serial from asnsrl where id_asndtl = " + line + ";"));
 
             Assert.Equal("Use | New", browser.Click("Finish").Buttons);
@@ -74,6 +77,7 @@ namespace norvalor.Tests
             Assert.Contains("Received 2", browser.Text);
 
             Assert.Contains("ERROR: ItemCode 4242 does not exist in the system.", browser.Click("Find", "txtItemCode", "4242").Text);
+            Assert.Contains("ERROR: ItemCode B&amp;W does not exist", browser.Click("Find", "txtItemCode", "B&W").Html);
             Assert.Contains("No item entered", browser.Click("Find", "txtItemCode", "").Text);
             Assert.Equal(order + "|2001|2|600|ZR-308", LastLine());
             Assert.Equal("1", site.Sql("select count(*) from asndtl where id_asnctlg = " + order + ";"));

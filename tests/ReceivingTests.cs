@@ -40,8 +40,8 @@ namespace norvalor.Tests
                 site.Sql("select itemcode, desc1, recvqty, cost, id_xref, xref, fdate from asndtl where id_asnctlg = 1 and id_item = 4;"));
             browser.Click("Find", "txtItemCode", "3001");
             Assert.Contains("Received 5", browser.Text);
-            browser.Enter("tbQtyRcvd", "2", "tbCost", "3.5");
-            Assert.Equal("7", site.Sql("select recvqty from asndtl where id_asnctlg = 1 and id_item = 4;"));
+            browser.Enter("tbQtyRcvd", "2", "tbCost", "4.25");
+            Assert.Equal("7|4.25", site.Sql("select recvqty, cost from asndtl where id_asnctlg = 1 and id_item = 4;"));
 
             Assert.Equal("Recvg.aspx", browser.Click("Finish").Page);
         }
@@ -51,7 +51,10 @@ namespace norvalor.Tests
         {
             site.Sql("delete from asndtl where id_asnctlg = 1 and id_item = 3;");
             Browser browser = OpenSampleOrder("Receiving").Click("Find", "txtItemCode", "2001");
+            // Another user's line is inserted right after this one.
+            site.Sql("create trigger other_user after insert on asndtl when new.id_asnctlg <> 99 begin insert into asndtl (id_asnctlg, id_item) values (99, 9); end;");
             browser.Click("Add", "tbQtyRcvd", "2", "tbCost", "610");
+            site.Sql("drop trigger other_user;");
             Assert.Equal("RecSerialChooseEnter.aspx", browser.Page);
             browser.Click("Yes");
             Assert.Contains("Serial number 1 of 2 Rifle .308Bolt Action", browser.Text);

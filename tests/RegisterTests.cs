@@ -68,5 +68,21 @@ namespace norvalor.Tests
             Assert.Equal("Add Item | Cancel", browser.Buttons);
             Assert.Equal("WirelessMain.aspx", browser.Click("Cancel").Page);
         }
+
+        [Fact]
+        public void AWrongQuantityIsRefusedAndAFractionalOneIsSuspended()
+        {
+            Browser browser = site.SignIn().Click("Register").Click("Add Item", "txtAddItem", "3001");
+            Assert.Contains("Error: Quantity must be a number. Order - SubTotal: $6.00 Desc Qty Price Net Sale Gun Oil, 4 oz 1 (6.00) 6.00",
+                browser.Click("Update", "txtQty", "").Text);
+            Assert.Contains("3001 Gun Oil 6.00", browser.Get("UpdateRow.aspx?row=0").Click("Update", "txtQty", "one").Text);
+            browser.Click("Update", "txtQty", "1.5");
+            Assert.Contains("Gun Oil, 4 oz 1.5 (6.00) 9.000", browser.Text);
+
+            browser.Click("Finish").Click("Finish", "txtCustName", "Fraction Test");
+            XmlDocument sale = new XmlDocument();
+            sale.Load(Path.Combine(site.WebRoot, "App_Data", "suspend", "Fraction Test.sus"));
+            Assert.Equal("3001 1.5 6.00 9.000 0.375", Line(sale.SelectSingleNode("//item")));
+        }
     }
 }

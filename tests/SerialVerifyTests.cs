@@ -37,6 +37,16 @@ namespace norvalor.Tests
         }
 
         [Fact]
+        public void ANeverCountedSerialGetsItsFirstCountDate()
+        {
+            site.Sql("update serialverify set countflag = 0, cntdate = null where logno = 101; delete from auditserial where id_serial = 1;");
+            Browser browser = site.SignIn().Click("Serial Verify").Click("Rifles").Click("Verify", "txtLogNo", "101");
+            Assert.EndsWith("Enter the log number Log # 101 Serial SN-101 2001 Rifle .308 Bolt Action", browser.Text);
+            Assert.Equal("1|" + DateTime.Today.ToString("yyyy-MM-dd"), site.Sql("select countflag, cntdate from serialverify where logno = 101;"));
+            Assert.Equal("|" + DateTime.Today.ToString("MM/dd/yyyy"), site.Sql("select prevvalue, newvalue from auditserial where id_serial = 1;"));
+        }
+
+        [Fact]
         public void CountedSoldAndUnknownLogNumbersAreTold()
         {
             site.Sql("update serialverify set countflag = 1, cntdate = '2026-06-01' where logno = 102;"
@@ -47,6 +57,7 @@ namespace norvalor.Tests
             Assert.Contains("ERROR: Log Number 201 does not exist in this serial group.", browser.Click("Verify", "txtLogNo", "201").Text);
             Assert.Equal("2026-01-10", site.Sql("select cntdate from serialverify where logno = 201;"));
             Assert.Contains("No log number entered", browser.Click("Verify", "txtLogNo", "").Text);
+            Assert.Contains("ERROR: Log Number must be a whole number.", browser.Click("Verify", "txtLogNo", "1O1").Text);
 
             site.Sql("update serialverify set countflag = 0 where logno = 103;");
             Assert.Contains("Log # 103 is marked sold", browser.Click("Verify", "txtLogNo", "103").Text);
