@@ -8,7 +8,7 @@ using System.Web.UI.HtmlControls;
 namespace norvalor
 {
     /// <summary>
-    /// Description of ChooseGroupSan.
+    /// Description of ChooseGroupScan.
     /// </summary>
     public class ChooseGroupScan : System.Web.UI.Page
     {
@@ -23,7 +23,7 @@ namespace norvalor
         /// </summary>
         private void Page_Load(object sender, System.EventArgs e)
         {
-            /// session data declared in Default.aspx    
+            /// session data declared in Global.asax    
             ((PhysicalCount)Session["physCnt"]).clearCountGroups();
             lblMessage.Text = ((PhysicalCount)Session["physCnt"]).getCountGroups();
 

@@ -22,7 +22,7 @@ namespace norvalor
         /// </summary>
         private void Page_Load(object sender, System.EventArgs e)
         {
-            /// session data declared in Default.aspx 
+            /// session data declared in Global.asax 
             ((SerialVerify)Session["srlVerify"]).clearSerialG();
             lblMessage.Text = ((SerialVerify)Session["srlVerify"]).getSerialG();
 

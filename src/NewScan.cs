@@ -6,7 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 /// <summary>
-///	Summary description for New.
+///	Summary description for NewScan.
 /// </summary>
 public class NewScan : System.Web.UI.Page
 {
