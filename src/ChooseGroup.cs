@@ -27,18 +27,18 @@ public class ChooseGroup : System.Web.UI.Page
 
 			    lblMessage.Text = ((PhysicalCount) Session["physCnt"]).getCountGroups();
 
-			    Button Buttons = null;
+			    Button button = null;
 			
 			    // Add buttons to the page for every count group
 			    for(int i=0; i<((PhysicalCount) Session["physCnt"]).CountGroupView.Count; i++)
 			    {
-				    Buttons = new Button();
+				    button = new Button();
 
-				    Buttons.Text = ((PhysicalCount) Session["physCnt"]).CountGroupView[i].Row["name"].ToString().Trim();
+				    button.Text = ((PhysicalCount) Session["physCnt"]).CountGroupView[i].Row["name"].ToString().Trim();
 
-				    Buttons.Click += new System.EventHandler(Names_Button_Clicked);
-				    ButtonPlaceHolder.Controls.Add(Buttons);
-				    Buttons.ID = i.ToString();
+				    button.Click += new System.EventHandler(Names_Button_Clicked);
+				    ButtonPlaceHolder.Controls.Add(button);
+				    button.ID = i.ToString();
 
 			    }
             }

@@ -26,13 +26,13 @@ namespace norvalor
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			OleDbConnection conParameter0 = new OleDbConnection();
-			conParameter0.ConnectionString = ConfigurationSettings.AppSettings["DataPath"];
+			OleDbConnection connection = new OleDbConnection();
+			connection.ConnectionString = ConfigurationSettings.AppSettings["DataPath"];
 			// The parameter is matched against the first letter of the vendor's trimmed first plus
 			// last name, upper-cased; results sort by last name, then first name.
-			OleDbDataAdapter verify = new OleDbDataAdapter("select fname, lname, id_vend, vendor from vendor where uppe(left(allt(fname+lname),1)) = allt(?) order by 2, 1", conParameter0);
-			verify.SelectCommand.Parameters.Add(new OleDbParameter("vendorFilter", ((Receiving)Session["Receiving"]).cVendorFilter.ToString()));
-			verify.Fill(ds, "vendor");
+			OleDbDataAdapter aVendor = new OleDbDataAdapter("select fname, lname, id_vend, vendor from vendor where uppe(left(allt(fname+lname),1)) = allt(?) order by 2, 1", connection);
+			aVendor.SelectCommand.Parameters.Add(new OleDbParameter("vendorFilter", ((Receiving)Session["Receiving"]).cVendorFilter.ToString()));
+			aVendor.Fill(ds, "vendor");
 			Button b = null;
 			if(ds.Tables["vendor"].Rows.Count != 0)
 			{
@@ -83,10 +83,10 @@ namespace norvalor
 			{
 				((Receiving)Session["Receiving"]).AsnCtlg.Clear();
 				rowView = ds.Tables["vendor"].DefaultView[index];
-				DataRow myFilter = ((Receiving)Session["Receiving"]).AsnCtlg.NewRow();
-				myFilter["id_vend"] = rowView[2];
-				myFilter["vendor"] = rowView[3];
-				((Receiving)Session["Receiving"]).AsnCtlg.Rows.Add(myFilter);
+				DataRow newRow = ((Receiving)Session["Receiving"]).AsnCtlg.NewRow();
+				newRow["id_vend"] = rowView[2];
+				newRow["vendor"] = rowView[3];
+				((Receiving)Session["Receiving"]).AsnCtlg.Rows.Add(newRow);
 				// AsnCtlg holds only the chosen vendor's id and name when the next page opens.
 				Response.Redirect("New.aspx");
 			}

@@ -34,7 +34,7 @@ public class ChooseVendorScan : System.Web.UI.Page
             OleDbDataAdapter myDataAdapter = new OleDbDataAdapter("select fname, lname, id_vend, vendor from vendor", myConnection);
             myDataAdapter.Fill(ds, "vendor");
 
-            Button Buttons = null;
+            Button button = null;
 
 
 
@@ -44,18 +44,18 @@ public class ChooseVendorScan : System.Web.UI.Page
                 {
                     rowView = ds.Tables["vendor"].DefaultView[i];
 
-                    Buttons = new Button();
+                    button = new Button();
                     // The button caption is the first name and last name joined with no separator.
-                    Buttons.Text = rowView.Row[0].ToString() + rowView.Row[1].ToString();
+                    button.Text = rowView.Row[0].ToString() + rowView.Row[1].ToString();
 
-                    ButtonPlaceHolder.Controls.Add(Buttons);
+                    ButtonPlaceHolder.Controls.Add(button);
                     ButtonPlaceHolder.Controls.Add(new LiteralControl("<br>"));
                     // The ID is the row index, which the click handler parses to find the vendor
                     // row again.
-                    Buttons.ID = i.ToString();
+                    button.ID = i.ToString();
 
                     // Update any buttons that are clicked
-                    Buttons.Click += new System.EventHandler(ButtonUseVendor_Click);
+                    button.Click += new System.EventHandler(ButtonUseVendor_Click);
                 }
 
             }

@@ -27,10 +27,10 @@ namespace norvalor
 		/// </summary>
 		protected void Session_Start(Object sender, EventArgs e)
 		{	
-			MainMenu lotsOfItems = new MainMenu();
-			Session["mainMenu"] = lotsOfItems;
-			WLogin bCheck = new WLogin();
-			Session["login"] = bCheck;
+			MainMenu mainMenu = new MainMenu();
+			Session["mainMenu"] = mainMenu;
+			WLogin login = new WLogin();
+			Session["login"] = login;
 			wirelessregister reg = new wirelessregister();
 			Session["register"] = reg;
 			PhysicalCount physCnt = new PhysicalCount();

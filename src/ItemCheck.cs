@@ -6,7 +6,7 @@ using System.Configuration;
 namespace norvalor
 {
 	/// <summary>
-	/// Summary description for PriceVerifier.
+	/// Summary description for ItemCheck.
 	/// </summary>
 	public class ItemCheck
 	{
@@ -122,9 +122,9 @@ namespace norvalor
 		public string CheckItem(string itemCode)
 		{
 			clearTables();
-			OleDbConnection conParameter0 = new OleDbConnection();
-			conParameter0.ConnectionString = ConfigurationSettings.AppSettings["DataPath"];
-			OleDbDataAdapter verify = new OleDbDataAdapter("select " +
+			OleDbConnection connection = new OleDbConnection();
+			connection.ConnectionString = ConfigurationSettings.AppSettings["DataPath"];
+			OleDbDataAdapter aItem = new OleDbDataAdapter("select " +
 				"a.id_item, " +
 				"a.itemcode, " +
 				"a.desc1, " +
@@ -155,10 +155,10 @@ namespace norvalor
 				"from item a " +
 				"left join season b on a.id_season = b.id_season " +
 				"where a.id_item in " +
-				"( select id_item from itemcode where alltrim( upper( itemcode ) ) == ? )", conParameter0);
+				"( select id_item from itemcode where alltrim( upper( itemcode ) ) == ? )", connection);
 			// Codes are compared upper-cased and trimmed, so "ab12 " and "AB12" find the same
 			// item.
-			verify.SelectCommand.Parameters.Add(new OleDbParameter("itemCode", itemCode.ToUpper()));
+			aItem.SelectCommand.Parameters.Add(new OleDbParameter("itemCode", itemCode.ToUpper()));
 		
 			// The existence check runs before the fill, so row 0 below always exists; it costs a
 			// second query on the same table.
@@ -169,51 +169,51 @@ namespace norvalor
 			}
 
 			DataSet ds = new DataSet();
-			verify.Fill(ds, "item");
+			aItem.Fill(ds, "item");
 
 			// When several items share the code, only the first returned row is used.
 			DataRowView rowView = ds.Tables["item"].DefaultView[0];
-			DataRow myFilter = item.NewRow();
-			myFilter["id_item"] = rowView["id_item"].ToString();
-			myFilter["itemcode"] = rowView["itemcode"].ToString();
-			myFilter["desc1"] = rowView["desc1"].ToString();
-			myFilter["desc2"] = rowView["desc2"].ToString();
+			DataRow newRow = item.NewRow();
+			newRow["id_item"] = rowView["id_item"].ToString();
+			newRow["itemcode"] = rowView["itemcode"].ToString();
+			newRow["desc1"] = rowView["desc1"].ToString();
+			newRow["desc2"] = rowView["desc2"].ToString();
 			// A null numeric column becomes an empty string here and makes Convert.ToDecimal
 			// throw.
-			myFilter["price1"] = Convert.ToDecimal(rowView["price1"].ToString());
-			myFilter["qoh"] = Convert.ToDecimal(rowView["qoh"].ToString());
-			myFilter["onordqty"] = Convert.ToDecimal(rowView["onordqty"].ToString());
-			myFilter["commitqty"] = Convert.ToDecimal(rowView["commitqty"].ToString());
-			myFilter["size"] = rowView["size"].ToString();
-			myFilter["upc"] = rowView["upc"].ToString();
-			myFilter["mfg"] = rowView["mfg"].ToString();
-			myFilter["color"] = rowView["color"].ToString();
-			myFilter["other"] = rowView["other"].ToString();
-			myFilter["class"] = rowView["class"].ToString();
-			myFilter["retail"] = Convert.ToDecimal(rowView["retail"].ToString());
-			myFilter["style"] = rowView["style"].ToString();
-			myFilter["itemudfc1"] = rowView["itemudfc1"].ToString();
-			myFilter["itemudfc2"] = rowView["itemudfc2"].ToString();
-			myFilter["itemudfc3"] = rowView["itemudfc3"].ToString();
-			myFilter["itemudfc4"] = rowView["itemudfc4"].ToString();
-			myFilter["itemudfc5"] = rowView["itemudfc5"].ToString();
-			myFilter["itemudfd1"] = rowView["itemudfd1"].ToString();
-			myFilter["itemudfd2"] = rowView["itemudfd2"].ToString();
-			myFilter["season"] = rowView["season"].ToString();
-			myFilter["xref"] = rowView["xref"].ToString();
-			myFilter["vendor"] = rowView["vendor"].ToString();
-			myFilter["labeltype"] = rowView["labeltype"].ToString();
-			item.Rows.Add(myFilter);
+			newRow["price1"] = Convert.ToDecimal(rowView["price1"].ToString());
+			newRow["qoh"] = Convert.ToDecimal(rowView["qoh"].ToString());
+			newRow["onordqty"] = Convert.ToDecimal(rowView["onordqty"].ToString());
+			newRow["commitqty"] = Convert.ToDecimal(rowView["commitqty"].ToString());
+			newRow["size"] = rowView["size"].ToString();
+			newRow["upc"] = rowView["upc"].ToString();
+			newRow["mfg"] = rowView["mfg"].ToString();
+			newRow["color"] = rowView["color"].ToString();
+			newRow["other"] = rowView["other"].ToString();
+			newRow["class"] = rowView["class"].ToString();
+			newRow["retail"] = Convert.ToDecimal(rowView["retail"].ToString());
+			newRow["style"] = rowView["style"].ToString();
+			newRow["itemudfc1"] = rowView["itemudfc1"].ToString();
+			newRow["itemudfc2"] = rowView["itemudfc2"].ToString();
+			newRow["itemudfc3"] = rowView["itemudfc3"].ToString();
+			newRow["itemudfc4"] = rowView["itemudfc4"].ToString();
+			newRow["itemudfc5"] = rowView["itemudfc5"].ToString();
+			newRow["itemudfd1"] = rowView["itemudfd1"].ToString();
+			newRow["itemudfd2"] = rowView["itemudfd2"].ToString();
+			newRow["season"] = rowView["season"].ToString();
+			newRow["xref"] = rowView["xref"].ToString();
+			newRow["vendor"] = rowView["vendor"].ToString();
+			newRow["labeltype"] = rowView["labeltype"].ToString();
+			item.Rows.Add(newRow);
 			cLabelType = rowView["labeltype"].ToString();
 			
 			string message = "";
-			OleDbConnection conParameter2 = new OleDbConnection();
+			OleDbConnection fieldsConnection = new OleDbConnection();
 			// The field list comes from a separate data source, DataPath3.
-			conParameter2.ConnectionString = ConfigurationSettings.AppSettings["DataPath3"];
-			OleDbDataAdapter verifyItemChkFields = new OleDbDataAdapter("select * from ItemChkFields where !deleted() and showfield order by rank",
-				conParameter2);
+			fieldsConnection.ConnectionString = ConfigurationSettings.AppSettings["DataPath3"];
+			OleDbDataAdapter aItemChkFields = new OleDbDataAdapter("select * from ItemChkFields where !deleted() and showfield order by rank",
+				fieldsConnection);
 			DataSet dsItemChkFields = new DataSet();
-			verifyItemChkFields.Fill(dsItemChkFields, "ItemChkFields");
+			aItemChkFields.Fill(dsItemChkFields, "ItemChkFields");
 			int i;
 			DataRowView rvItemChkFields;
 			if(dsItemChkFields.Tables["itemChkFields"].Rows.Count > 0)
@@ -227,7 +227,7 @@ namespace norvalor
 					// This row is never added, so ItemChkFields stays empty.
 					DataRow dr = itemChkFields.NewRow();
 					message = message + rvItemChkFields["caption"].ToString().Trim() + " ";
-					message += myFilter[rvItemChkFields["field"].ToString().Trim()].ToString().Trim();
+					message += newRow[rvItemChkFields["field"].ToString().Trim()].ToString().Trim();
 					message += "<br>";
 				}
 			}

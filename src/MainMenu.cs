@@ -6,7 +6,7 @@ using System.Configuration;
 namespace norvalor
 {
 	/// <summary>
-	/// Summary description for ListMenu.
+	/// Summary description for MainMenu.
 	/// </summary>
 	public class MainMenu
 	{
@@ -44,11 +44,11 @@ namespace norvalor
 
 		public string getMainMessage()
 		{
-			OleDbConnection conParameter0 = new OleDbConnection();
-			conParameter0.ConnectionString = ConfigurationSettings.AppSettings["DataPath"];
-			OleDbDataAdapter verify = new OleDbDataAdapter("select * from wrlessmenu where alltrim( upper( name ) )  == 'MAINMESSAGE'", conParameter0);
+			OleDbConnection connection = new OleDbConnection();
+			connection.ConnectionString = ConfigurationSettings.AppSettings["DataPath"];
+			OleDbDataAdapter aMenu = new OleDbDataAdapter("select * from wrlessmenu where alltrim( upper( name ) )  == 'MAINMESSAGE'", connection);
 			DataSet ds = new DataSet();
-			verify.Fill(ds, "WrlessMenu");
+			aMenu.Fill(ds, "WrlessMenu");
 			// Anything but exactly one MAINMESSAGE row, none or duplicates, yields an empty
 			// message.
 			if(ds.Tables["wrlessMenu"].Rows.Count != 1)
@@ -60,11 +60,11 @@ namespace norvalor
 		}
 		public string getMenuList()
 		{
-			OleDbConnection conParameter0 = new OleDbConnection();
-			conParameter0.ConnectionString = ConfigurationSettings.AppSettings["DataPath"];
-			OleDbDataAdapter verify = new OleDbDataAdapter("select * from wrlessmenu where alltrim( upper( type ) ) == 'LINK' order by name", conParameter0);
+			OleDbConnection connection = new OleDbConnection();
+			connection.ConnectionString = ConfigurationSettings.AppSettings["DataPath"];
+			OleDbDataAdapter aMenu = new OleDbDataAdapter("select * from wrlessmenu where alltrim( upper( type ) ) == 'LINK' order by name", connection);
 			DataSet ds = new DataSet();
-			verify.Fill(ds, "WrlessMenu");
+			aMenu.Fill(ds, "WrlessMenu");
 			// When nothing matches, the message is returned and the menu table is left as it was.
 			if(ds.Tables["wrlessMenu"].Rows.Count < 1)
 			{
@@ -75,13 +75,13 @@ namespace norvalor
 			for(int i=0; i<ds.Tables["wrlessMenu"].Rows.Count; i++)
 			{
 				DataRowView rowView = ds.Tables["WrlessMenu"].DefaultView[i];
-				DataRow myFilter = wrlessMenu.NewRow();
-				myFilter["id_wrless"] = rowView["id_wrless"];
-				myFilter["name"] = rowView["name"];
-				myFilter["type"] = rowView["type"];
-				myFilter["value"] = rowView["value"];
-				myFilter["added"] = rowView["added"];
-				wrlessMenu.Rows.Add(myFilter);
+				DataRow newRow = wrlessMenu.NewRow();
+				newRow["id_wrless"] = rowView["id_wrless"];
+				newRow["name"] = rowView["name"];
+				newRow["type"] = rowView["type"];
+				newRow["value"] = rowView["value"];
+				newRow["added"] = rowView["added"];
+				wrlessMenu.Rows.Add(newRow);
 			}
 			return "";
 		}
@@ -91,8 +91,8 @@ namespace norvalor
 		/// </summary>
 		public string getRedirectUrl(int menuRow)
 		{
-			DataRow myFilter = wrlessMenu.Rows[menuRow];
-			return myFilter["value"].ToString().Trim();
+			DataRow row = wrlessMenu.Rows[menuRow];
+			return row["value"].ToString().Trim();
 		}
 		public void clearWrlessMenu()
 		{

@@ -143,14 +143,14 @@ using System.Configuration;
 				return;
 			}
 			
-			double tmp1;
-			double tmp2;
+			double nCost;
+			double nQtyRec;
 			try
 			{
 				// Only FormatException is caught. An OverflowException or a null text would not
 				// reach this message.
-				tmp1 = double.Parse( cost );
-				tmp2 = double.Parse( qtyRec );
+				nCost = double.Parse( cost );
+				nQtyRec = double.Parse( qtyRec );
 			}
 			catch ( FormatException )
 			{
@@ -191,7 +191,7 @@ using System.Configuration;
 				
 					cmdstr = "update asndtl set ldate = date(), recvqty = "+recvQty.ToString()+", cost = ? where id_asndtl == "+curRow.Row["id_asndtl"].ToString();
 					cmd = new OleDbCommand(cmdstr, conn1);
-					cmd.Parameters.AddWithValue("cost", tmp1);
+					cmd.Parameters.AddWithValue("cost", nCost);
 					cmd.ExecuteNonQuery();
 					conn1.Close();
 				    
@@ -208,12 +208,12 @@ using System.Configuration;
 			cmd1.CommandText = "SET NULL OFF\r\nSET DELETED ON";
 			cmd1.ExecuteNonQuery();
 
-			string name = (((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["desc1"].ToString());
-			string names = (((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["desc2"].ToString());
+			string desc1 = (((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["desc1"].ToString());
+			string desc2 = (((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["desc2"].ToString());
 			// Double quotes in descriptions are turned into "in." before saving, so the stored
 			// text differs from the source item.
-			name = name.Replace("\"", "in.");
-			names = names.Replace("\"", "in.");
+			desc1 = desc1.Replace("\"", "in.");
+			desc2 = desc2.Replace("\"", "in.");
 
 				// An empty id_xref would leave a gap in the numeric VALUES list and break the
 				// INSERT, so it becomes 0.
@@ -240,11 +240,11 @@ using System.Configuration;
 			// of the ? marks: xref, itemcode, desc1, desc2, style, recvqty, cost.
 			cmd1.Parameters.AddWithValue("xref", ((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["xref"].ToString());
 			cmd1.Parameters.AddWithValue("itemcode", ((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["itemcode"].ToString());
-			cmd1.Parameters.AddWithValue("desc1", name);
-			cmd1.Parameters.AddWithValue("desc2", names);
+			cmd1.Parameters.AddWithValue("desc1", desc1);
+			cmd1.Parameters.AddWithValue("desc2", desc2);
 			cmd1.Parameters.AddWithValue("style", ((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["style"].ToString());
-			cmd1.Parameters.AddWithValue("recvqty", tmp2);
-			cmd1.Parameters.AddWithValue("cost", tmp1);
+			cmd1.Parameters.AddWithValue("recvqty", nQtyRec);
+			cmd1.Parameters.AddWithValue("cost", nCost);
 			
 			cmd1.ExecuteNonQuery();
 

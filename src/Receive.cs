@@ -247,7 +247,7 @@ public class Receive : System.Web.UI.Page
         OleDbDataAdapter vendDataAdapter = new OleDbDataAdapter("select fname, lname, id_vend, vendor from vendor", vendConnection);
         vendDataAdapter.Fill(ds, "vendor");
 
-        Button Buttons = null;
+        Button button = null;
 
         if (ds.Tables["vendor"].Rows.Count != 0)
         {
@@ -255,15 +255,15 @@ public class Receive : System.Web.UI.Page
             {
                 rowView = ds.Tables["vendor"].DefaultView[i];
 
-                Buttons = new Button();
-                Buttons.Text = rowView.Row[0].ToString() + rowView.Row[1].ToString();
+                button = new Button();
+                button.Text = rowView.Row[0].ToString() + rowView.Row[1].ToString();
 
-                ButtonPlaceHolder.Controls.Add(Buttons);
+                ButtonPlaceHolder.Controls.Add(button);
                 ButtonPlaceHolder.Controls.Add(new LiteralControl("<br>"));
-                Buttons.ID = i.ToString();
+                button.ID = i.ToString();
 
                 // Update any buttons that are clicked
-                Buttons.Click += new System.EventHandler(ButtonUseVendor_Click);
+                button.Click += new System.EventHandler(ButtonUseVendor_Click);
             }
 
         }
@@ -623,13 +623,13 @@ public class Receive : System.Web.UI.Page
 		}
 
 		// Increase the count
-		int tempA;
-		tempA = int.Parse(lblCount.Text) + 1;
-		lblCount.Text = tempA.ToString();
+		int count;
+		count = int.Parse(lblCount.Text) + 1;
+		lblCount.Text = count.ToString();
 		tbSerialNumber.Text = "";
 
 		// If we're done enterring serial#, return to another item page
-		if (tempA >= double.Parse(lblTotal.Text))
+		if (count >= double.Parse(lblTotal.Text))
 		{
             Panel6.Visible = false;
             Panel4.Visible = true;

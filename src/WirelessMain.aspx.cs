@@ -45,12 +45,12 @@ namespace norvalor
 
         private void InitializeComponent()
         {    
-            this.dlMenu.SelectedIndexChanged += new System.EventHandler(this.DataList1_SelectedIndexChanged);
+            this.dlMenu.SelectedIndexChanged += new System.EventHandler(this.dlMenu_SelectedIndexChanged);
             this.Load += new System.EventHandler(this.Page_Load);
         }
         #endregion
 
-        private void DataList1_SelectedIndexChanged(object sender, System.EventArgs e)
+        private void dlMenu_SelectedIndexChanged(object sender, System.EventArgs e)
         {
         }
         public void dlMenu_Button_Clicked(Object sender, DataListCommandEventArgs e)

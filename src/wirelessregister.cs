@@ -52,13 +52,13 @@ namespace norvalor
 
 		public string AddItem(string itemCode)
 		{
-			OleDbConnection conParameter0 = new OleDbConnection();
-			conParameter0.ConnectionString = ConfigurationSettings.AppSettings["DataPath"];
-			OleDbDataAdapter verify = new OleDbDataAdapter("select * from item where id_item in " +
-				"( select id_item from itemcode where alltrim( upper( itemcode ) ) == ? )", conParameter0);
-			verify.SelectCommand.Parameters.Add(new OleDbParameter("itemCode", itemCode.ToUpper()));
+			OleDbConnection connection = new OleDbConnection();
+			connection.ConnectionString = ConfigurationSettings.AppSettings["DataPath"];
+			OleDbDataAdapter aItem = new OleDbDataAdapter("select * from item where id_item in " +
+				"( select id_item from itemcode where alltrim( upper( itemcode ) ) == ? )", connection);
+			aItem.SelectCommand.Parameters.Add(new OleDbParameter("itemCode", itemCode.ToUpper()));
 			DataSet ds = new DataSet();
-			verify.Fill(ds, "Item");
+			aItem.Fill(ds, "Item");
 			if(ds.Tables["item"].Rows.Count <1)
 			{
 				return "ERROR: ItemCode " + System.Web.HttpUtility.HtmlEncode(itemCode) + " does not exist in the system.";
@@ -67,21 +67,21 @@ namespace norvalor
 			// only for ordering.
 			int nextId_added = GetNewId_Added();
 			DataRowView rowView = ds.Tables["Item"].DefaultView[0];
-			DataRow myFilter = register.NewRow();
-			myFilter["Id_Added"] = nextId_added;
-			myFilter["Id_Item"] = rowView["id_Item"];
-			myFilter["ItemCode"] = rowView["itemcode"].ToString();
-			myFilter["Desc1"] = rowView["desc1"].ToString();
-			myFilter["Desc2"] = rowView["desc2"].ToString();
-			myFilter["Qty"] = 1;
-			myFilter["TaxCode"] = rowView["taxcode"];
+			DataRow newRow = register.NewRow();
+			newRow["Id_Added"] = nextId_added;
+			newRow["Id_Item"] = rowView["id_Item"];
+			newRow["ItemCode"] = rowView["itemcode"].ToString();
+			newRow["Desc1"] = rowView["desc1"].ToString();
+			newRow["Desc2"] = rowView["desc2"].ToString();
+			newRow["Qty"] = 1;
+			newRow["TaxCode"] = rowView["taxcode"];
 			// Price is stored already net of disc1, e.g. price1 10.00 and disc1 1.50 give 8.50,
 			// with Discount 1.50 kept beside it.
-			myFilter["Price"] = Convert.ToDecimal(rowView["price1"].ToString()) - Convert.ToDecimal(rowView["disc1"].ToString());
-			myFilter["Extended"] = Convert.ToDecimal(rowView["price1"].ToString()) - Convert.ToDecimal(rowView["disc1"].ToString());
-			myFilter["Discount"] = Convert.ToDecimal(rowView["disc1"].ToString());
-			myFilter["ExtDisc"] = Convert.ToDecimal(rowView["disc1"].ToString());
-			register.Rows.Add(myFilter);
+			newRow["Price"] = Convert.ToDecimal(rowView["price1"].ToString()) - Convert.ToDecimal(rowView["disc1"].ToString());
+			newRow["Extended"] = Convert.ToDecimal(rowView["price1"].ToString()) - Convert.ToDecimal(rowView["disc1"].ToString());
+			newRow["Discount"] = Convert.ToDecimal(rowView["disc1"].ToString());
+			newRow["ExtDisc"] = Convert.ToDecimal(rowView["disc1"].ToString());
+			register.Rows.Add(newRow);
 
 			return "";
 		}
@@ -92,12 +92,12 @@ namespace norvalor
 		/// </summary>
 		public bool UpdateItem(int row, decimal quantity)
 		{
-			DataRow myFilter = register.Rows[row];
-			decimal extdisc = Convert.ToDecimal(myFilter["Discount"].ToString()) * quantity;
-			decimal extended = Convert.ToDecimal(myFilter["price"].ToString()) * quantity;
-			myFilter["Qty"] = quantity;
-			myFilter["Extended"] = extended;
-			myFilter["ExtDisc"] = extdisc;
+			DataRow registerRow = register.Rows[row];
+			decimal extdisc = Convert.ToDecimal(registerRow["Discount"].ToString()) * quantity;
+			decimal extended = Convert.ToDecimal(registerRow["price"].ToString()) * quantity;
+			registerRow["Qty"] = quantity;
+			registerRow["Extended"] = extended;
+			registerRow["ExtDisc"] = extdisc;
 			return true;
 		}
 
@@ -116,8 +116,8 @@ namespace norvalor
 			decimal returnVal = 0;
 			for(int i=0; i<register.Rows.Count; i++)
 			{
-				DataRow myFilter = register.Rows[i];
-				returnVal = returnVal + Convert.ToDecimal(myFilter["Extended"].ToString());
+				DataRow registerRow = register.Rows[i];
+				returnVal = returnVal + Convert.ToDecimal(registerRow["Extended"].ToString());
 			}
 			return returnVal;
 		}
@@ -127,8 +127,8 @@ namespace norvalor
 			int current = 0;
 			for(int i=0; i<register.Rows.Count; i++)
 			{
-				DataRow myFilter = register.Rows[i];
-				current = Convert.ToInt32(myFilter["Id_Added"].ToString());
+				DataRow registerRow = register.Rows[i];
+				current = Convert.ToInt32(registerRow["Id_Added"].ToString());
 				if(current > highest)
 				{
 					highest = current;
@@ -169,16 +169,16 @@ namespace norvalor
 			decimal extdisc = 0;
 			for(int i=0; i<register.Rows.Count; i++)
 			{
-				DataRow myFilter = register.Rows[i];
-				id_item = Convert.ToInt32(myFilter["Id_Item"].ToString());
-				taxcode = myFilter["TaxCode"].ToString();
-				itemcode = myFilter["ItemCode"].ToString();
-				desc1 = myFilter["Desc1"].ToString();
-				desc2 = myFilter["Desc2"].ToString();
-				quantity = Convert.ToDecimal(myFilter["Qty"].ToString());
-				price = Convert.ToDecimal(myFilter["Price"].ToString());
-				extended = Convert.ToDecimal(myFilter["Extended"].ToString());
-				extdisc = Convert.ToDecimal(myFilter["ExtDisc"].ToString());
+				DataRow registerRow = register.Rows[i];
+				id_item = Convert.ToInt32(registerRow["Id_Item"].ToString());
+				taxcode = registerRow["TaxCode"].ToString();
+				itemcode = registerRow["ItemCode"].ToString();
+				desc1 = registerRow["Desc1"].ToString();
+				desc2 = registerRow["Desc2"].ToString();
+				quantity = Convert.ToDecimal(registerRow["Qty"].ToString());
+				price = Convert.ToDecimal(registerRow["Price"].ToString());
+				extended = Convert.ToDecimal(registerRow["Extended"].ToString());
+				extdisc = Convert.ToDecimal(registerRow["ExtDisc"].ToString());
 				xmlTW.WriteStartElement("item");
 				xmlTW.WriteAttributeString("id_item",id_item.ToString());
 				xmlTW.WriteAttributeString("id_mail","0");
