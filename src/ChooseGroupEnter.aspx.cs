@@ -61,7 +61,7 @@ namespace norvalor
 
 		protected void Names_Button_Clicked(object sender, System.EventArgs e)
 		{
-			int index = int.Parse(((Button)sender).ID.ToString());
+			int index = int.Parse(((Button)sender).ID);
 			((PhysicalCount)Session["physCnt"]).assignIdCount(index);
 			Response.Redirect("ItemEnter.aspx");
 		}

@@ -63,7 +63,7 @@ namespace norvalor
         /// </summary>
         protected void Names_Button_Clicked( object sender, EventArgs e )
         {
-            int nID = int.Parse( ((Button)sender).ID.ToString() );
+            int nID = int.Parse( ((Button)sender).ID );
             ( (PhysicalCount)Session["physCnt"] ).assignIdCount( nID );
             Response.Redirect( "ItemScan.aspx" );
         }

@@ -40,7 +40,7 @@ namespace norvalor
         }
         public void Names_Button_Clicked(Object sender, EventArgs e)
         {
-            int nID = int.Parse(((Button)sender).ID.ToString());
+            int nID = int.Parse(((Button)sender).ID);
             ((SerialVerify)Session["srlVerify"]).assignIdSerialG(nID);
             Response.Redirect("SrlVerify.aspx");
         }

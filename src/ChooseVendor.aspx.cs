@@ -31,7 +31,7 @@ namespace norvalor
 			// The parameter is matched against the first letter of the vendor's trimmed first plus
 			// last name, upper-cased; results sort by last name, then first name.
 			OleDbDataAdapter aVendor = new OleDbDataAdapter("select fname, lname, id_vend, vendor from vendor where uppe(left(allt(fname+lname),1)) = allt(?) order by 2, 1", connection);
-			aVendor.SelectCommand.Parameters.Add(new OleDbParameter("vendorFilter", ((Receiving)Session["Receiving"]).cVendorFilter.ToString()));
+			aVendor.SelectCommand.Parameters.Add(new OleDbParameter("vendorFilter", ((Receiving)Session["Receiving"]).cVendorFilter));
 			aVendor.Fill(ds, "vendor");
 			Button b = null;
 			if(ds.Tables["vendor"].Rows.Count != 0)
@@ -76,7 +76,7 @@ namespace norvalor
 
 		private void ButtonUseVendor_Click(object sender, System.EventArgs e)
 		{
-			int index = int.Parse(((Button)sender).ID.ToString());
+			int index = int.Parse(((Button)sender).ID);
 			((Receiving)Session["Receiving"]).clearTables();
 			// Button IDs always come from the loop index, so index is never -1 here.
 			if(index != -1)

@@ -90,7 +90,7 @@ public class ChooseVendorScan : System.Web.UI.Page
 	{
 
 		// The ID always comes from a row index, so it is never negative here.
-		int i = int.Parse(((Button) sender).ID.ToString());
+		int i = int.Parse(((Button) sender).ID);
 
         // Clear the receiving class tables of any information that
         // we might have left over

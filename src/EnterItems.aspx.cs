@@ -99,7 +99,7 @@ namespace norvalor
         protected void RemoveButton_Click1(object sender, System.EventArgs ee)
         {
             // The button ID must equal the row's index in Register.Rows.
-            int idx = Int32.Parse(((Button)sender).ID.ToString());
+            int idx = Int32.Parse(((Button)sender).ID);
             ((wirelessregister)Session["register"]).RemoveItem(idx);
             updatePageControls();
         }

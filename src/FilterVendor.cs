@@ -89,9 +89,7 @@ namespace norvalor
 
         private void ButtonFilterVendor_Click(object sender, System.EventArgs e)
         {
-            int iChkRow = Int32.Parse(((Button)sender).ID.ToString());
-
-            ((Receiving)Session["Receiving"]).cVendorFilter = ((Button)sender).Text.ToString();
+            ((Receiving)Session["Receiving"]).cVendorFilter = ((Button)sender).Text;
             Response.Redirect("ChooseVendor.aspx");
         }
         protected void ButtonHome_Click1(object sender, System.EventArgs e) {

@@ -224,15 +224,13 @@ namespace norvalor
 				for(i=0; i<dsItemChkFields.Tables["itemChkFields"].Rows.Count; i++)
 				{
 					rvItemChkFields = dsItemChkFields.Tables["ItemChkFields"].DefaultView[i];
-					// This row is never added, so ItemChkFields stays empty.
-					DataRow dr = itemChkFields.NewRow();
 					message = message + rvItemChkFields["caption"].ToString().Trim() + " ";
 					message += newRow[rvItemChkFields["field"].ToString().Trim()].ToString().Trim();
 					message += "<br>";
 				}
 			}
 
-			cItemChkFields = message.ToString();
+			cItemChkFields = message;
 			return "";
 		}
 		

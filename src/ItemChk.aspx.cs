@@ -79,7 +79,7 @@ namespace norvalor
 
 	        if (pcError.Length != 0)
 	        {
-		        lblErrorMessage.Text = pcError.ToString(); 
+		        lblErrorMessage.Text = pcError; 
 	        }
 	        else if (lbItemData.Text.Length != 0)
 	        {

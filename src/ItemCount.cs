@@ -121,10 +121,8 @@ public class ItemCount : System.Web.UI.Page
             // error.
             dQty = Convert.ToDouble(txtUpdatedQty.Text);
         }
-        catch (FormatException ex)
+        catch (FormatException)
         {
-            string exString = ex.Message;
-
             lblErrorMessage.Text = "Error: The item quantity entered was not a valid number.";
             return;
         }

@@ -146,7 +146,7 @@ namespace norvalor
             //Fill the Item Table
             DataSet dsItem = new DataSet();
             aItem.Fill( dsItem, "item" );
-            DataRowView rwItem = (DataRowView)( dsItem.Tables["item"].DefaultView[0] );
+            DataRowView rwItem = dsItem.Tables["item"].DefaultView[0];
 
             //Lets fill the xref info
             string itemXref;
@@ -160,7 +160,7 @@ namespace norvalor
             DataRowView rwXref = null;
             if( dsXref.Tables["xref"].Rows.Count != 0 )
             {
-                rwXref = (DataRowView)dsXref.Tables["xref"].DefaultView[0];
+                rwXref = dsXref.Tables["xref"].DefaultView[0];
             }
 
 
@@ -174,7 +174,7 @@ namespace norvalor
             DataRowView rwRecvQty = null;
             if( dsRecvQty.Tables["recvQty"].Rows.Count != 0 )
             {
-                rwRecvQty = (DataRowView)dsRecvQty.Tables["recvQty"].DefaultView[0];
+                rwRecvQty = dsRecvQty.Tables["recvQty"].DefaultView[0];
             }
 
             
@@ -245,8 +245,7 @@ namespace norvalor
             {
                 for (i = 0; i < dsRecvItemFields.Tables["recvItemFields"].Rows.Count; i++)
                 {
-                    DataRowView rowRecvItemFields = (DataRowView)(dsRecvItemFields.Tables["RecvItemFields"].DefaultView[i]);
-                    DataRow recvItemFieldNewRow = recvItemFields.NewRow();
+                    DataRowView rowRecvItemFields = dsRecvItemFields.Tables["RecvItemFields"].DefaultView[i];
 
                     //Concantenate our special string to output on the web page -- don't forget to clear this string.
                     myRecvItemFields = myRecvItemFields + rowRecvItemFields["caption"].ToString().Trim() + " ";
@@ -257,7 +256,7 @@ namespace norvalor
                 }
             }
             //Make sure our member variable is updated.
-            cRecvItemFields = myRecvItemFields.ToString();
+            cRecvItemFields = myRecvItemFields;
             
 
             return "";
@@ -287,7 +286,7 @@ namespace norvalor
             //Fill the Item Table
             DataSet dsItem = new DataSet();
             aItem.Fill(dsItem, "item");
-            DataRowView rwItem = (DataRowView)(dsItem.Tables["item"].DefaultView[0]);
+            DataRowView rwItem = dsItem.Tables["item"].DefaultView[0];
 
             //Lets fill the xref info
             string itemXref;
@@ -299,7 +298,7 @@ namespace norvalor
             DataRowView rwXref = null;
             if( dsXref.Tables["xref"].Rows.Count != 0 )
             {
-                rwXref = (DataRowView)dsXref.Tables["xref"].DefaultView[0];
+                rwXref = dsXref.Tables["xref"].DefaultView[0];
             }
 
 

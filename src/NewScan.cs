@@ -80,7 +80,7 @@ public class NewScan : System.Web.UI.Page
         ((Receiving)Session["Receiving"]).AsnCtlgView[0].Row["invoiceno"] = invno;
 		
 		// insert these values to Asnctlg
-		(((ItemInfo) Session["ItemInfo"])).iAsnctlgid = int.Parse(((Receiving) Session["Receiving"]).updateAsnCtlg());
+		((ItemInfo) Session["ItemInfo"]).iAsnctlgid = int.Parse(((Receiving) Session["Receiving"]).updateAsnCtlg());
 
 		// Go to the newitem page
 		Response.Redirect("RecItemScan.aspx");

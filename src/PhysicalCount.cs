@@ -24,7 +24,7 @@ namespace norvalor
         /// throws here, so constructing PhysicalCount fails. Only the exact text TRUE, in any case,
         /// turns it on.
         /// </summary>
-        internal bool lPhyiscalCountShowQoH = ConfigurationSettings.AppSettings["PhyiscalCountShowQoH"].ToString().ToUpper() == "TRUE";
+        internal bool lPhyiscalCountShowQoH = ConfigurationSettings.AppSettings["PhyiscalCountShowQoH"].ToUpper() == "TRUE";
         
 		public int IdCount
 		{

@@ -77,7 +77,7 @@ namespace norvalor
                 return;
 
             if (lcMessage.Length != 0)
-                lblErrorMessage.Text = lcMessage.ToString(); 
+                lblErrorMessage.Text = lcMessage; 
             else if (lbItemData.Text.Length != 0)
                 lblErrorMessage.Text = "";
         }

@@ -72,7 +72,7 @@ using System.Configuration;
 			if( txtItemCode.Text.Length != 0 )
 			{
 				// Check to see if the item should be in the ASNDTL table for this vendor.
-				errorMessage = ((ItemInfo)Session["ItemInfo"]).CheckItem(txtItemCode.Text, ((Receiving)Session["Receiving"]).pcVendor.ToString());
+				errorMessage = ((ItemInfo)Session["ItemInfo"]).CheckItem(txtItemCode.Text, ((Receiving)Session["Receiving"]).pcVendor);
 			}
 			else
 			{
@@ -187,13 +187,12 @@ using System.Configuration;
 			{
 					curRow = ds.Tables["asndtl"].DefaultView[0];
 					recvQty = double.Parse(curRow.Row["recvqty"].ToString()); 
-					recvQty = recvQty+ Convert.ToDouble(qtyRec.ToString()); 
+					recvQty = recvQty+ Convert.ToDouble(qtyRec); 
 				
 					cmdstr = "update asndtl set ldate = date(), recvqty = "+recvQty.ToString()+", cost = ? where id_asndtl == "+curRow.Row["id_asndtl"].ToString();
 					cmd = new OleDbCommand(cmdstr, conn1);
 					cmd.Parameters.AddWithValue("cost", nCost);
 					cmd.ExecuteNonQuery();
-					conn1.Close();
 				    
 					((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["recvqty"] = recvQty;
                		updatePageControls();
@@ -208,8 +207,8 @@ using System.Configuration;
 			cmd1.CommandText = "SET NULL OFF\r\nSET DELETED ON";
 			cmd1.ExecuteNonQuery();
 
-			string desc1 = (((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["desc1"].ToString());
-			string desc2 = (((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["desc2"].ToString());
+			string desc1 = ((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["desc1"].ToString();
+			string desc2 = ((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["desc2"].ToString();
 			// Double quotes in descriptions are turned into "in." before saving, so the stored
 			// text differs from the source item.
 			desc1 = desc1.Replace("\"", "in.");

@@ -64,7 +64,7 @@ namespace norvalor
             controlShow(false);
             string lcMessage = "";
             if (txtItemCode.Text.Length != 0)
-                lcMessage = ((ItemInfo)Session["ItemInfo"]).CheckItem(txtItemCode.Text, ((Receiving)Session["Receiving"]).pcVendor.ToString());
+                lcMessage = ((ItemInfo)Session["ItemInfo"]).CheckItem(txtItemCode.Text, ((Receiving)Session["Receiving"]).pcVendor);
             else
                 lcMessage = "No item entered! " + txtItemCode.Text.Length.ToString();
 
@@ -119,7 +119,6 @@ namespace norvalor
 
                 sCommand = new OleDbCommand(insertQuery, thisConnection);
                 sCommand.ExecuteNonQuery();
-                thisConnection.Close();
 
                 ((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["recvqty"] = curQty;
                 updatePageControls();

@@ -63,7 +63,7 @@ namespace norvalor
 	        // validate serial number
             lblErrorMessage.Text = "";
 
-	        string pcSerialNumber = tbSerialNumber.Text.ToString();
+	        string pcSerialNumber = tbSerialNumber.Text;
 	        if ( pcSerialNumber.Length == 0 )
 	        {
 		        lblErrorMessage.Text = "Error: No serial number was entered.";

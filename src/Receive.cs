@@ -278,7 +278,7 @@ public class Receive : System.Web.UI.Page
 
         // The index is taken from the button ID and points into ds, which was filled again during
         // this request.
-        int i = int.Parse(((Button)sender).ID.ToString());
+        int i = int.Parse(((Button)sender).ID);
 
         // Clear the receiving class tables of any information that
         // we might have left over
@@ -433,8 +433,8 @@ public class Receive : System.Web.UI.Page
         // Check if the data is a number
         try
         {
-            double dt = double.Parse(strCost);
-            double db = double.Parse(strQty);
+            double.Parse(strCost);
+            double.Parse(strQty);
         }
         catch
         {
@@ -583,7 +583,7 @@ public class Receive : System.Web.UI.Page
 	{
 		lblErrorMessage.Text = "";
 
-		string strSerial = tbSerialNumber.Text.ToString();
+		string strSerial = tbSerialNumber.Text;
 
 		// No Serial Number Entered 
 		if (strSerial.Length == 0)

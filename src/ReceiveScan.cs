@@ -187,7 +187,7 @@ namespace norvalor
 
 		private void ButtonUseVendor_Click(object sender, System.EventArgs e)
 		{
-			int i = Int32.Parse(((Button)sender).ID.ToString()) ;
+			int i = Int32.Parse(((Button)sender).ID) ;
 			((Receiving)Session["Receiving"]).clearTables() ;
 			if( i!=-1 )
 			{
@@ -313,7 +313,6 @@ namespace norvalor
 				myCommandUpdate.Parameters.Add(new OleDbParameter("id_item", nItem)) ;
 				
 				myCommandUpdate.ExecuteNonQuery() ;
-				conn.Close() ;
 				((ItemInfo)Session["ItemInfo"]).ItemView[0].Row["recvqty"] = qtyrecv ;
 				lblRecvQtyValue.Text = qtyrecv.ToString();
 			}
@@ -354,7 +353,6 @@ namespace norvalor
 				myCommand2.Parameters.Add(new OleDbParameter("unitpkg", Decimal.Parse(lbUnitPkgValue.Text))) ;
 				myCommand2.Parameters.Add(new OleDbParameter("cost", Decimal.Parse(lbCostValue.Text))) ;
 				myCommand2.ExecuteNonQuery() ;
-				conn.Close() ;
 				lblRecvQtyValue.Text = "1" ;
 			}
 			}

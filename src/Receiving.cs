@@ -124,8 +124,6 @@ namespace norvalor
  
 			asnCtlgView[0].Row["id_asnctlg"] = currentRow["id_asnctlg"];
 
-			myConnection.Close();
-
 			return currentRow["id_asnctlg"].ToString();
 			}
 			finally

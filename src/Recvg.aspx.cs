@@ -56,7 +56,7 @@ namespace norvalor
                 return;
             }
 
-            DataRowView rowVendor = (DataRowView)(vendorDataSet.Tables["vendor"].DefaultView[0]);
+            DataRowView rowVendor = vendorDataSet.Tables["vendor"].DefaultView[0];
             DataRow toInsertRow = null;
 
             // add items into list box. code collects these to display and build list box.
@@ -65,7 +65,7 @@ namespace norvalor
             for (int i = 0; i < vendorDataSet.Tables["vendor"].Rows.Count; i++)
             {
                 toInsertRow = ((Receiving)Session["Receiving"]).AsnCtlgTemp.NewRow();
-                rowVendor = (DataRowView)(vendorDataSet.Tables["vendor"].DefaultView[i]);
+                rowVendor = vendorDataSet.Tables["vendor"].DefaultView[i];
                 toInsertRow["vendor"] = rowVendor.Row["vendor"].ToString();
                 toInsertRow["id_asnctlg"] = rowVendor.Row["id_asnctlg"].ToString();
                 ((Receiving)Session["Receiving"]).AsnCtlgTemp.Rows.Add(toInsertRow);
@@ -109,7 +109,7 @@ namespace norvalor
                 Msg.Text = "Error: No entry selected. ";
                 return;
             }
-            ((Receiving)Session["Receiving"]).pcPOSelected = ListBox.SelectedValue.ToString();
+            ((Receiving)Session["Receiving"]).pcPOSelected = ListBox.SelectedValue;
             DataRow toInsertRow = ((Receiving)Session["Receiving"]).AsnCtlg.NewRow();
             toInsertRow["vendor"] = ((Receiving)Session["Receiving"]).AsnCtlgTempView[nIndex].Row["vendor"];
             ((Receiving)Session["Receiving"]).pcVendor = ((Receiving)Session["Receiving"]).AsnCtlgTempView[nIndex].Row["vendor"].ToString();

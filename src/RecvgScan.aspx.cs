@@ -99,11 +99,11 @@ namespace norvalor
 
 	        if( ListBoxIndex == -1 )
 	        {
-		        Msg.Text = "Error: No entry selected. ";;
+		        Msg.Text = "Error: No entry selected. ";
 		        return;
 	        }
 
-	        ((Receiving)Session["Receiving"]).pcPOSelected = ListBox.SelectedValue.ToString();
+	        ((Receiving)Session["Receiving"]).pcPOSelected = ListBox.SelectedValue;
 
 	        // Save vendor name and id
 	        DataRow newRow = ((Receiving)Session["Receiving"]).AsnCtlg.NewRow();

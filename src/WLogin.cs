@@ -82,11 +82,11 @@ namespace norvalor
 
 	      nLen = cEncryptedPassword.Length;   // length of input data
 
-	      cKey = cUserName.ToString(); // cvt key to a string
+	      cKey = cUserName;
 
 	      while ( cKey.Length < nLen )  // key must be >= either length !!!
 	      {
-              cKey = cKey +  cUserName.ToString();
+              cKey = cKey +  cUserName;
 	      }
 
 	      Encoding enc = Encoding.GetEncoding( 1252 );
@@ -100,7 +100,7 @@ namespace norvalor
 	      while ( nCurrByte < nLen )
 	      {
 		     //get a byte from the string (ASCII)
-		     nAsciiVal = (int) bytes[nCurrByte];
+		     nAsciiVal = bytes[nCurrByte];
 
 		     // get corresponding key byte...subtract key byte
 		     nAsciiKey = char.Parse( cKey.Substring( nCurrByte, 1 ) );
