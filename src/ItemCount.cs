@@ -24,7 +24,7 @@ public class ItemCount : System.Web.UI.Page
         SetFocus(txtItemCode);
 		// for enter key
 
-        this.Page.RegisterHiddenField("__EVENTTARGET", "btnAdd");
+        this.Page.RegisterHiddenField(postEventSourceID, "btnAdd");
 
 	}
 

@@ -105,7 +105,7 @@ public class Receive : System.Web.UI.Page
                 // for enter key
                 SetFocus(txtItemCode);
 
-                this.Page.RegisterHiddenField("__EVENTTARGET", "Button1");
+                this.Page.RegisterHiddenField(postEventSourceID, "Button1");
             }
         }
 

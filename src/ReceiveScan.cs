@@ -77,7 +77,7 @@ namespace norvalor
 				if( Panel4.Visible )
 				{
 					this.SetFocus(txtItemCode) ;
-					this.Page.RegisterHiddenField("__EVENTTARGET", "Button1");
+					this.Page.RegisterHiddenField(postEventSourceID, "Button1");
 				}
 			}
 		}
