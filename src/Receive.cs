@@ -462,7 +462,7 @@ public class Receive : System.Web.UI.Page
 	    myCommand.CommandText = "SET NULL OFF\r\nSET DELETED ON";
 	    myCommand.ExecuteNonQuery();
 
-        // Workaround 2, replace double quotes with 'in.'
+        // Replace double quotes with 'in.'
         string description1 = lbDescription.Text;
         string description2 = lbDescription2.Text;
 
